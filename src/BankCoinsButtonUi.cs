@@ -1,0 +1,10 @@
+using UnityEngine.EventSystems;
+
+    public class BankCoinsButtonUi : ServicesProviderCommon, IPointerClickHandler
+    {
+        public void OnPointerClick(PointerEventData eventData)
+        {
+            // The returned value is not used.
+            var isEnable = UnityAds.ShowAd(AdsType.Coins);
+        }
+    }
