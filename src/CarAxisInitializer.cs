@@ -42,8 +42,8 @@ public class CarAxisInitializer : MonoBehaviour {
 
     public float WheelRadius {
         get {
-            // Uses the full vertical extent of the wheel mesh bounds, in mesh-local units.
-            return WheelRR.mesh.bounds.size.y;
+            // Half the vertical extent of the wheel mesh bounds, in mesh-local units.
+            return WheelRR.mesh.bounds.size.y / 2.0f;
         }
     }
 

@@ -126,6 +126,11 @@ public class CarCollideHandler : ServicesProviderRace, IEventHandler {
                 return;
             }
 
+            if (collision.collider.gameObject.layer == LayerMask.NameToLayer("HeadCollider")) {
+                lastCollideHead = targetCar.gameObject;
+                EventSystemCommon.AddEvent(new HeadColissionEvent());
+            }
+
             targetCar.GetComponent<ObjectContainer>().EnableAll();
 
             var timeDestroy = (float)this.SettingsHolder.Settings["common"]["disappearingTimeDestroyedCar"]["values"];
@@ -134,7 +139,7 @@ public class CarCollideHandler : ServicesProviderRace, IEventHandler {
             var targetCarType = targetCar.GetComponent<TrafficCar>();
             var key = targetCarType.Name;
             var delta = (float)this.SettingsHolder.Settings["carsTraffic"]["damage"][key];
-            if (this.BonusesAds.IsHasBonus(AdsType.DoubleDurabilityBeforeRace) && delta < 0.0f) {
+            if (this.BonusesAds.IsHasBonus(AdsType.DoubleDurabilityBeforeRace) && delta > 0.0f) {
                 delta /= 2.0f;
             }
 

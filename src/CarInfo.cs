@@ -17,6 +17,7 @@ public class CarInfo : ServicesProviderCommon {
         Color color = Helper.GetColorByColorKey(this.SettingsHolder, colorKey);
         color *= amplifire;
         foreach (MeshRenderer mesh in MainMeshRenderers) {
+            mesh.material.color = color;
         }
     }
 

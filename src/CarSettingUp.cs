@@ -45,9 +45,12 @@ public class CarSettingUp : ServicesProviderRace, IEventHandler {
     }
 
     public void SetControllerType(int index) {
+        CommonDataLoader.PlayerData.ControllerType = (ControllerType)index;
+        EventSystemCommon.AddEvent(new ControllerSettingsChangedEvent());
     }
 
     public void AddSpeed(float value) {
+        car.GetComponent<WheelsPhysics>().M_Topspeed += value;
     }
 
     /// <summary>

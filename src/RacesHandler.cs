@@ -69,6 +69,11 @@ public class RacesHandler : ServicesProviderRace, IEventHandler
                 EventSystemCommon.AddEvent(new TimeIsOutEvent());
             }
 
+            if (GetLeftDistance() <= 0 && PlayerState == PlayerState.None)
+            {
+                Win();
+            }
+
             RefreshTotalDistance();
             CommonDataLoader.PlayerData.TasksData.Tasks.ForEach(x => x.UpdateRace(this));
         }
@@ -100,9 +105,7 @@ public class RacesHandler : ServicesProviderRace, IEventHandler
 
             if (gameEvent is DoubleCoinsAdsEvent)
             {
-                // The reward is read for the previous index, which assumes RaceIdex has already
-                // moved on after a win.
-                ExecuteRewardCoins(RaceIdex - 1);
+                ExecuteRewardCoins(RaceIdex);
             }
 
             if (gameEvent is ContinueRaceAfterCrashAdsResultEvent)

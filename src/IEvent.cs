@@ -1,0 +1,6 @@
+/// <summary>
+/// Marks a game event sent through EventSystemCommon.
+/// </summary>
+public interface IEvent
+{
+}

@@ -1,0 +1,5 @@
+public interface IVisible
+{
+    void Show();
+    void Hide();
+}
