@@ -5,16 +5,6 @@ using Xunit;
 
 public class FoundationTests : SceneTest
 {
-    private class Recorder : MonoBehaviour, IEventHandler
-    {
-        public readonly List<IEvent> Events = new List<IEvent>();
-
-        public void EventHandler(IEvent gameEvent)
-        {
-            Events.Add(gameEvent);
-        }
-    }
-
     [Fact]
     public void SettingsReadNumbersAsFloatsAndTextAsStrings()
     {
