@@ -25,12 +25,7 @@ public class RaceScene
     public static RaceScene Build()
     {
         var scene = new RaceScene();
-        scene.CommonServices = Create("CommonServices", "CommonServices");
-        scene.CommonServices.AddComponent<SettingsHolder>();
-        scene.CommonServices.AddComponent<CommonDataLoader>();
-        scene.CommonServices.AddComponent<EventSystemCommon>();
-        scene.CommonServices.AddComponent<BonusesAds>();
-        scene.CommonServices.AddComponent<UnityAds>();
+        scene.CommonServices = BuildCommonServices();
 
         scene.CarPrefab = BuildPlayerCar("Sedan");
         scene.RaceServices = Create("RaceServices", "RaceServices");
@@ -68,7 +63,6 @@ public class RaceScene
         AddGenerator<NearGeneratorUi>(scene.Hud).Prefab = Label("Near");
         AddGenerator<OppositSiteGenerator>(scene.Hud).Prefab = Label("Opposit");
 
-        scene.CommonServices.SetActive(true);
         scene.RaceServices.SetActive(true);
         scene.Hud.SetActive(true);
         return scene;
@@ -130,13 +124,31 @@ public class RaceScene
         }
     }
 
+    /// <summary>
+    /// The common services of every scene, active.
+    /// </summary>
+    public static GameObject BuildCommonServices()
+    {
+        var commonServices = Create("CommonServices", "CommonServices");
+        commonServices.AddComponent<SettingsHolder>();
+        commonServices.AddComponent<CommonDataLoader>();
+        commonServices.AddComponent<EventSystemCommon>();
+        commonServices.AddComponent<BonusesAds>();
+        commonServices.AddComponent<UnityAds>();
+        commonServices.SetActive(true);
+        return commonServices;
+    }
+
     private static bool IsNear(Collider collider, GameObject car)
     {
         var offset = collider.transform.position - car.transform.position;
         return collider != null && Mathf.Abs(offset.x) < Reach && Mathf.Abs(offset.z) < Reach + 1f;
     }
 
-    private static GameObject Create(string name, string tag, bool isUi = false, GameObject parent = null)
+    /// <summary>
+    /// A scene object, left inactive until its components are all added, unless it has a parent.
+    /// </summary>
+    public static GameObject Create(string name, string tag, bool isUi = false, GameObject parent = null)
     {
         var gameObject = new GameObject(name, isUi);
         gameObject.SetActive(false);
@@ -150,7 +162,7 @@ public class RaceScene
         return gameObject;
     }
 
-    private static GameObject Prefab(string name, GameObject parent = null, Vector3 position = new Vector3())
+    public static GameObject Prefab(string name, GameObject parent = null, Vector3 position = new Vector3())
     {
         var gameObject = new GameObject(name);
         gameObject.transform.parent = parent == null ? null : parent.transform;
@@ -174,7 +186,7 @@ public class RaceScene
         return label;
     }
 
-    private static MeshRenderer Model(GameObject parent, string name, Vector3 position, Vector3 size)
+    public static MeshRenderer Model(GameObject parent, string name, Vector3 position, Vector3 size)
     {
         var model = Prefab(name, parent, position);
         model.AddComponent<MeshFilter>().mesh = new Mesh { bounds = new Bounds(Vector3.zero, size) };

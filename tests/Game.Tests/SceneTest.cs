@@ -18,7 +18,7 @@ public abstract class SceneTest
         Scene = RaceScene.Build();
     }
 
-    protected class Recorder : MonoBehaviour, IEventHandler
+    public class Recorder : MonoBehaviour, IEventHandler
     {
         public readonly List<IEvent> Events = new List<IEvent>();
 
