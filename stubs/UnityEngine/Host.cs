@@ -63,17 +63,6 @@ namespace UnityEngine
             GUI.Clicks.Clear();
         }
 
-        /// <summary>
-        /// Runs frames of the given length for the given simulated time.
-        /// </summary>
-        public static void Run(float seconds, float frame = 0.02f)
-        {
-            for (var elapsed = 0f; elapsed < seconds - frame / 2f; elapsed += frame)
-            {
-                Frame(frame);
-            }
-        }
-
         public static void SetTouches(params Touch[] touches)
         {
             Input.Touches = touches;
