@@ -178,6 +178,7 @@ public class RaceTests : SceneTest
     [Fact]
     public void AHealthPickupAheadHeals()
     {
+        Scene.Service<TrafficCreator>().enabled = false;
         StartRace();
         Hit(PlaceTraffic("Truck", 20f, 50f));
         Scene.Run(15f);
@@ -225,7 +226,6 @@ public class RaceTests : SceneTest
     public void TheTimeRunsOut()
     {
         StartRace();
-        Car.GetComponent<WheelsPhysics>().M_Topspeed = 10f;
         Car.GetComponent<CarControllerMove>().enabled = false;
         Scene.Run(60.1f);
 
@@ -237,6 +237,7 @@ public class RaceTests : SceneTest
     [Fact]
     public void ReachingTheDistanceWinsAndSetsTheBestPoints()
     {
+        Scene.Service<TrafficCreator>().enabled = false;
         StartRace();
         for (var frame = 0; frame < 3000 && Race.PlayerState == PlayerState.None; frame++)
         {
