@@ -109,7 +109,7 @@ public class RaceScene
             {
                 car.SendMessage("OnTriggerEnter", collider);
             }
-            else if (carLayers.Contains(collider.gameObject.layer) && car != null)
+            else if (carLayers.Contains(collider.gameObject.layer))
             {
                 car.SendMessage("OnCollisionEnter", Host.Collision(collider, collider.transform.position));
             }
@@ -142,7 +142,7 @@ public class RaceScene
     private static bool IsNear(Collider collider, GameObject car)
     {
         var offset = collider.transform.position - car.transform.position;
-        return collider != null && Mathf.Abs(offset.x) < Reach && Mathf.Abs(offset.z) < Reach + 1f;
+        return Mathf.Abs(offset.x) < Reach && Mathf.Abs(offset.z) < Reach + 1f;
     }
 
     /// <summary>
