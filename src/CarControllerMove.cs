@@ -42,7 +42,7 @@ public class CarControllerMove : MoveControllerBase, IEventHandler
             {
                 // Only runs when the continue-after-crash ad finished: the car is put back level
                 // at height zero so the race can resume.
-                transform.rotation = new Quaternion(0, 0, 0, 0);
+                transform.rotation = Quaternion.identity;
                 transform.position = new Vector3(transform.position.x, 0, transform.position.z);
                 // Toggling isKinematic on and back off drops the velocity the rigidbody kept from
                 // the crash.

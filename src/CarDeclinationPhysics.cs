@@ -46,6 +46,11 @@ public class CarDeclinationPhysics : MonoBehaviour {
     }
 
     public float GetCentrifugalForce(float angle) {
+        // A standing car has no centrifugal force; its turning radius would be 0/0.
+        if (carControllerMove.SpeedCurrent == 0.0f) {
+            return 0.0f;
+        }
+
         return GetComponent<Rigidbody>().mass * carControllerMove.SpeedCurrent * carControllerMove.SpeedCurrent / GetRadiusCircle(angle);
     }
 

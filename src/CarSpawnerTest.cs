@@ -53,14 +53,14 @@ public class CarSpawnerTest : MonoBehaviour
 
     public void CountChanged(string count)
     {
-        // Int32.Parse throws on text that is not a number.
-        Count = Int32.Parse(count);
+        // Text that is not a number, such as a cleared field, gives 0.
+        Int32.TryParse(count, out Count);
     }
 
 
     public void IndexChanged(string prefabIndex)
     {
-        PrefabIndex = Int32.Parse(prefabIndex);
+        Int32.TryParse(prefabIndex, out PrefabIndex);
     }
 
     private void Update()

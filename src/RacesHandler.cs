@@ -62,7 +62,8 @@ public class RacesHandler : ServicesProviderRace, IEventHandler
 
             // Counts scaled time, so the near-zero time scale set on timeout freezes the clock.
             sinceTime += Time.deltaTime;
-            // IsTimeOut makes the event fire once per race; a Loose or Win state suppresses it.
+            // IsTimeOut makes the event fire once per timeout, until a revive clears it; a Loose or
+            // Win state suppresses it.
             if (GetTimeLeft().TotalSeconds <= 0 && !IsTimeOut && PlayerState == PlayerState.None)
             {
                 IsTimeOut = true;
@@ -117,6 +118,7 @@ public class RacesHandler : ServicesProviderRace, IEventHandler
                 {
                     Time.timeScale = 1f;
                     PlayerState = PlayerState.None;
+                    IsTimeOut = false;
                     var param = (float)SettingsHolder.Settings["revive"]["addTime"]["values"];
                     // Added to the race time, so each revive extends the remaining time, and
                     // revives stack.

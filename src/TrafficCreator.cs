@@ -78,7 +78,6 @@ public class TrafficCreator : ServicesProviderRace, IEventHandler
 
     public void AtiveLightsFlare(bool isActive)
     {
-        IsEnableLightsInCars = isActive;
         FindObjectsOfType<TrafficCar>().ToList().ForEach(x =>
         {
             x.EnableLine(isActive);

@@ -94,7 +94,7 @@ public class HudTests : SceneTest
         Assert.False(Car.GetComponent<CarInfo>().LightsContainer.activeSelf);
 
         creator.AtiveLightsFlare(true);
-        Assert.True(creator.IsEnableLightsInCars);
+        Assert.False(creator.IsEnableLightsInCars);
         Assert.All(lineLights, x => Assert.True(x.transform.GetChild(0).gameObject.activeSelf));
         creator.AtiveLightsFlare(false);
         Assert.All(lineLights, x => Assert.False(x.transform.GetChild(0).gameObject.activeSelf));

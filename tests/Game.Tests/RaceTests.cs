@@ -83,6 +83,13 @@ public class RaceTests : SceneTest
     {
         StartRace();
         var body = Car.GetComponent<CarDeclinationPhysics>().CarBody.transform;
+        var move = Car.GetComponent<CarControllerMove>();
+        move.enabled = false;
+        Car.GetComponent<Rigidbody>().velocity = Vector3.zero;
+        Scene.Frame(0.02f);
+        Assert.Equal(0f, body.localRotation.eulerAngles.z);
+
+        move.enabled = true;
         Scene.Run(5f);
         Assert.Equal(0f, body.localRotation.eulerAngles.z, 3);
 
@@ -232,6 +239,11 @@ public class RaceTests : SceneTest
         Assert.Equal(PlayerState.Loose, Race.PlayerState);
         Assert.True(Time.timeScale < 0.001f);
         Assert.True(Scene.GameoverMenu.activeSelf);
+
+        Scene.Service<UnityAds>().ShowAd(AdsType.ContinueRaceAfterCrash);
+        Assert.Equal(PlayerState.None, Race.PlayerState);
+        Scene.Run(10.1f);
+        Assert.Equal(PlayerState.Loose, Race.PlayerState);
     }
 
     [Fact]
