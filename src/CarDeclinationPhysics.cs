@@ -10,7 +10,7 @@ public class CarDeclinationPhysics : MonoBehaviour {
 
     public GameObject CarBody;
 
-    float gasSpringerCyan {
+    float gasSpringerStiffness {
         get {
             // Converts kg/cm to N/m: ×100 for cm to m, ×9.8 for kgf to N; e.g. 150 gives 147000.
             return GasSpringerK * 100.0f * 9.8f;
@@ -66,6 +66,6 @@ public class CarDeclinationPhysics : MonoBehaviour {
 
     public float GetSqueezeGasSpringer(float forse) {
         // The force is shared equally by four springs.
-        return forse / (gasSpringerCyan * 4.0f);
+        return forse / (gasSpringerStiffness * 4.0f);
     }
 }

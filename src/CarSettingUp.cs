@@ -74,7 +74,7 @@ public class CarSettingUp : ServicesProviderRace, IEventHandler {
     }
 
     public void AddGasSpringerK(int value) {
-        // gasSpringerCyan reads this on every call, so the change applies on the next
+        // gasSpringerStiffness reads this on every call, so the change applies on the next
         // UpdatePhysics.
         carPhysics.GasSpringerK += value;
     }

@@ -49,9 +49,9 @@ public class CarVisualRotateWheelsControllers : ServicesProviderRace, IEventHand
     }
 
     void Update() {
-        foreach (var tokenValue in circumferenceByWheel) {
-            var wheel = tokenValue.Key;
-            var circumference = tokenValue.Value;
+        foreach (var wheelCircumference in circumferenceByWheel) {
+            var wheel = wheelCircumference.Key;
+            var circumference = wheelCircumference.Value;
 
             // speed rotate wheel by circle
             var circleByTime = speedCar / circumference;

@@ -160,8 +160,8 @@ public class TrafficCreator : ServicesProviderRace, IEventHandler
     private float GetRandomValue(string minKey, string maxKey)
     {
         // Speeds and gaps come from the "races" settings keyed by the current race index.
-        var carMinSpeed = (float)SettingsHolder.Settings["races"][minKey][raceKey];
-        var carMaxSpeed = (float)SettingsHolder.Settings["races"][maxKey][raceKey];
-        return Random.Range(carMinSpeed, carMaxSpeed);
+        var minValue = (float)SettingsHolder.Settings["races"][minKey][raceKey];
+        var maxValue = (float)SettingsHolder.Settings["races"][maxKey][raceKey];
+        return Random.Range(minValue, maxValue);
     }
 }
