@@ -5,6 +5,6 @@ using UnityEngine.EventSystems;
         public void OnPointerClick(PointerEventData eventData)
         {
             // The returned value is not used.
-            var isEnable = UnityAds.ShowAd(AdsType.Coins);
+            UnityAds.ShowAd(AdsType.Coins);
         }
     }

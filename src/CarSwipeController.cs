@@ -46,7 +46,6 @@ public class CarSwipeController : ControllerSwitcher
         // reported as Help so autopilot stays off.
         if (NeedHelpAutoRotate())
         {
-            var direction = Helper.GetRotateDirectionToRoad(transform.forward, Vector3.forward);
             AngleTarget = Helper.GetAngleToRoad(transform, false)*HelpLevel;
 
             directionType = DirectionType.Help;

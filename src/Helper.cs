@@ -33,17 +33,6 @@ public static class Helper
         return GetSignedAngle(transform.forward, isBackward ? Vector3.back : Vector3.forward);
     }
 
-    public static DirectionType GetRotateDirectionToRoad(Vector3 forward, Vector3 road)
-    {
-        var angle = GetSignedAngle(forward, road);
-        if (angle > 0)
-        {
-            return DirectionType.Right;
-        }
-
-        return angle < 0 ? DirectionType.Left : DirectionType.None;
-    }
-
     public static float M_SToKm_H(float speed)
     {
         return speed * 3.6f;

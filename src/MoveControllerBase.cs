@@ -71,8 +71,7 @@ public abstract class MoveControllerBase : ServicesProviderRace
         var acceleration = GetDefaultAcceleration();
         // Acceleration scales by 1 - (v/top)^1.5: at half top speed it is about 65% of the
         // default, at top speed zero, and above top speed it turns negative and brakes.
-        var result = acceleration * (1 - Mathf.Pow(SpeedCurrent / topSpeed, 1.5f));
-        return result;
+        return acceleration * (1 - Mathf.Pow(SpeedCurrent / topSpeed, 1.5f));
     }
 
     private Rigidbody GetRigidBody()

@@ -119,10 +119,9 @@ public class RacesHandler : ServicesProviderRace, IEventHandler
                     Time.timeScale = 1f;
                     PlayerState = PlayerState.None;
                     IsTimeOut = false;
-                    var param = (float)SettingsHolder.Settings["revive"]["addTime"]["values"];
                     // Added to the race time, so each revive extends the remaining time, and
                     // revives stack.
-                    addTime += param;
+                    addTime += (float)SettingsHolder.Settings["revive"]["addTime"]["values"];
                 }
             }
         }
