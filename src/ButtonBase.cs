@@ -56,7 +56,6 @@ using UnityEngine.UI;
         private void ChangeVisibleChildrens(bool isVisible)
         {
             GetComponentsInChildren<MonoBehaviour>()
-                .ToList()
                 .Where(x => x != this)
                 .ToList()
                 .ForEach(x => x.enabled = isVisible);
